@@ -1,0 +1,43 @@
+using System;
+
+namespace Samurai.Validation.Rules
+{
+    [Serializable]
+    public class DateTimeConversionRule : Rule
+    {
+        /// <summary>
+        /// Fails on null, empty or unparsable text. Parsing uses DateTime.TryParse with the current
+        /// culture.
+        /// </summary>
+        public override void Validate()
+        {
+            EnsureTarget();
+
+            IsValid = true;
+
+            string value = PropertyUnderValidation.GetValue<string>();
+
+            if (string.IsNullOrEmpty(value))
+            {
+                IsValid = false;
+
+                if (string.IsNullOrEmpty(InvalidMessage))
+                {
+                    InvalidMessage = string.Format("No value provided");
+                }
+            }
+
+            DateTime result = DateTime.MinValue;
+
+            if (!DateTime.TryParse(value, out result))
+            {
+                IsValid = false;
+
+                if (string.IsNullOrEmpty(InvalidMessage))
+                {
+                    InvalidMessage = string.Format("Could not convert to DateTime");
+                }
+            }
+        }
+    }
+}
