@@ -6,6 +6,14 @@ namespace Samurai.Validation
     public class ValidatedProperty
     {
         /// <summary>
+        /// Leaves the owner unset; it is bound to a target later.
+        /// </summary>
+        public ValidatedProperty(PropertyInfo propertyInfo)
+            : this(propertyInfo, null)
+        {
+        }
+
+        /// <summary>
         /// The property is read from owner at each GetValue call, not captured at construction.
         /// </summary>
         public ValidatedProperty(PropertyInfo propertyInfo, object owner)
