@@ -51,8 +51,8 @@ namespace Samurai.Validation.Reflection
         }
 
         /// <summary>
-        /// Types with no rule attributes never get an entry, so calling this for such a type leaves
-        /// it absent from the map. The cached rules have a property but no owner.
+        /// Every type gets an entry, an empty map for a type with no rule attributes. The cached
+        /// rules have a property but no owner.
         /// </summary>
         public static void CacheRuleToPropertyMapForType(Type type)
         {              
@@ -99,6 +99,14 @@ namespace Samurai.Validation.Reflection
                     {
                         typeToRuleMap[type][property.Name] = rulesAppliedToProperty;
                     }
+                }
+            }
+
+            lock (syncRoot)
+            {
+                if (!typeToRuleMap.ContainsKey(type))
+                {
+                    typeToRuleMap.Add(type, new Dictionary<string, IList<IRule>>());
                 }
             }
         }
