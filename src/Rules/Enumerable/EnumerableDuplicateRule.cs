@@ -14,9 +14,8 @@ namespace Samurai.Validation.Rules.Enumerable
 
             IsValid = true;
 
-            // Only interfaces are checked, so a property typed exactly as IEnumerable is reported
-            // as not enumerable.
-            if (!PropertyUnderValidation.PropertyInformation.PropertyType.GetInterfaces().Contains(typeof(IEnumerable)))
+            // A property typed IEnumerable, or of a type that implements it, is enumerable.
+            if (!typeof(IEnumerable).IsAssignableFrom(PropertyUnderValidation.PropertyInformation.PropertyType))
             {
                 IsValid = false;
 

@@ -8,9 +8,9 @@ namespace Samurai.Validation.Rules.Enumerable
     public class EnumerableNotEmptyRule : Rule
     {
         /// <summary>
-        /// Fails, with a default message, when the property type does not implement IEnumerable,
-        /// when the value is null or when it yields no items. A caller-set InvalidMessage always
-        /// takes precedence.
+        /// Fails, with a default message, when the property type neither is nor implements
+        /// IEnumerable, when the value is null or when it yields no items. A caller-set
+        /// InvalidMessage always takes precedence.
         /// </summary>
         public override void Validate()
         {
@@ -18,7 +18,7 @@ namespace Samurai.Validation.Rules.Enumerable
 
             IsValid = true;
 
-            if (!PropertyUnderValidation.PropertyInformation.PropertyType.GetInterfaces().Contains(typeof(IEnumerable)))
+            if (!typeof(IEnumerable).IsAssignableFrom(PropertyUnderValidation.PropertyInformation.PropertyType))
             {
                 IsValid = false;
 
