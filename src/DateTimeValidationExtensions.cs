@@ -28,7 +28,9 @@ namespace Samurai.Validation
 
         public static IRuleBinding<T, DateTime> IsLaterThan<T>(this IRuleOptions<T, DateTime> options, DateTime dateToCompare)
         {
-            options.Binding.Rule = new DateTimeRangeRule { MinimumAllowed = dateToCompare.AddMilliseconds(1).ToString() };
+            // Adds 1 s to make the bound exclusive; since ToString drops milliseconds,
+            // 10:00:00.000 becomes 10:00:01.
+            options.Binding.Rule = new DateTimeRangeRule { MinimumAllowed = dateToCompare.AddSeconds(1).ToString() };
 
             return options.Binding;
         }
