@@ -9,10 +9,10 @@ namespace Samurai.Validation.Rules
         {
             EnsureTarget();
 
-            // A missing search text throws; the exception names MustIncludeTextRule.
+            // A missing search text throws.
             if (string.IsNullOrEmpty(SearchText))
             {
-                throw new MissingMemberException("MustIncludeTextRule", "SearchText");
+                throw new MissingMemberException("CannotIncludeTextRule", "SearchText");
             }
 
             IsValid = true;

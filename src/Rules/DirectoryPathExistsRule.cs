@@ -13,20 +13,26 @@ namespace Samurai.Validation.Rules
 
             var directoryPath = PropertyUnderValidation.GetValue<string>();
 
-            // No return here, so the directory check below also runs and its message replaces this
-            // one.
             if (string.IsNullOrEmpty(directoryPath))
             {
                 IsValid = false;
-                InvalidMessage = "No value provided";
+
+                if (string.IsNullOrEmpty(InvalidMessage))
+                {
+                    InvalidMessage = "No value provided";
+                }
+
+                return;
             }
 
-            // Directory.Exists returns false for null or empty paths.
             if (!Directory.Exists(directoryPath))
             {
                 IsValid = false;
-                // Always overwrites InvalidMessage, unlike other rules that keep a custom message.
-                InvalidMessage = "Directory not found";
+
+                if (string.IsNullOrEmpty(InvalidMessage))
+                {
+                    InvalidMessage = "Directory not found";
+                }
             }
         }
     }

@@ -37,8 +37,7 @@ namespace Samurai.Validation.Rules
 
                 if (string.IsNullOrEmpty(InvalidMessage))
                 {
-                    // The message shows the property value, not the EnumType name.
-                    InvalidMessage = string.Format("Invalid EnumType provided: {0}", value);
+                    InvalidMessage = string.Format("Invalid EnumType provided: {0}", EnumType);
                 }
 
                 return;

@@ -16,11 +16,10 @@ namespace Samurai.Validation.Rules
                 }
                 long minimumValue;
 
-                // Text that does not parse as long throws instead of failing validation; the
-                // message names int as the target type.
+                // Text that does not parse as long throws instead of failing validation.
                 if (!long.TryParse(MinimumAllowed, out minimumValue))
                 {
-                    throw new Exception(ErrorFormatter.FormatConversionErrorMessage<int>(MinimumAllowed));
+                    throw new Exception(ErrorFormatter.FormatConversionErrorMessage<long>(MinimumAllowed));
                 }
 
                 return minimumValue;
@@ -40,7 +39,7 @@ namespace Samurai.Validation.Rules
 
                 if (!long.TryParse(MaximumAllowed, out maxValue))
                 {
-                    throw new Exception(ErrorFormatter.FormatConversionErrorMessage<int>(MaximumAllowed));
+                    throw new Exception(ErrorFormatter.FormatConversionErrorMessage<long>(MaximumAllowed));
                 }
 
                 return maxValue;
