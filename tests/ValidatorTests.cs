@@ -3,10 +3,6 @@ using Samurai.Validation.Rules;
 using Samurai.Validation.Validators;
 using Xunit;
 
-// The rule cache is shared by the whole process and read without its lock, so the tests run one
-// at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Samurai.Validation.Tests
 {
     public class Person

@@ -33,21 +33,25 @@ namespace Samurai.Validation.Reflection
         /// </summary>
         public Dictionary<string, IList<IRule>> GetAllRulesAppliedToType(Type type)
         {
-            if (!typeToRuleMap.ContainsKey(type))
+            // The check, the build and the read share the lock, so no caller sees a half-built map.
+            lock (syncRoot)
             {
-                CacheRuleToPropertyMapForType(type);
+                if (!typeToRuleMap.ContainsKey(type))
+                {
+                    CacheRuleToPropertyMapForType(type);
+                }
+
+                var cachedRulesForType = typeToRuleMap[type];
+
+                Dictionary<string, IList<IRule>> map = new Dictionary<string, IList<IRule>>(cachedRulesForType.Count);
+
+                foreach (var kvp in cachedRulesForType)
+                {
+                    map.Add(kvp.Key, CloneRuleList(kvp.Value));
+                }
+
+                return map; 
             }
-
-            var cachedRulesForType = typeToRuleMap[type];
-
-            Dictionary<string, IList<IRule>> map = new Dictionary<string, IList<IRule>>(cachedRulesForType.Count);
-
-            foreach (var kvp in cachedRulesForType)
-            {
-                map.Add(kvp.Key, CloneRuleList(kvp.Value));
-            }
-
-            return map; 
         }
 
         /// <summary>
