@@ -60,33 +60,34 @@ namespace Samurai.Validation.Reflection
         /// </summary>
         public static void CacheRuleToPropertyMapForType(Type type)
         {              
-            PropertyInfo[] properties = type.GetProperties();
-
-            foreach (var property in properties)
+            // The whole build holds the lock, so no reader sees a type's map half-filled.
+            lock (syncRoot)
             {
-                // Keeps only attributes that implement IRule, matched by the interface's simple
-                // name; inherited attributes are included.
-                var attrsAppliedToProperty = property.GetCustomAttributes(true).Where(o => o.GetType().GetInterface(typeof(IRule).Name) != null).ToList();
+                PropertyInfo[] properties = type.GetProperties();
 
-                if (attrsAppliedToProperty.Count == 0)
+                foreach (var property in properties)
                 {
-                    continue;
-                }
+                    // Keeps only attributes that implement IRule, matched by the interface's simple
+                    // name; inherited attributes are included.
+                    var attrsAppliedToProperty = property.GetCustomAttributes(true).Where(o => o.GetType().GetInterface(typeof(IRule).Name) != null).ToList();
 
-                var rulesAppliedToProperty = new List<IRule>(attrsAppliedToProperty.Count);
+                    if (attrsAppliedToProperty.Count == 0)
+                    {
+                        continue;
+                    }
 
-                foreach (var attrAppliedToProperty in attrsAppliedToProperty)
-                {
-                    IRule rule = (IRule)attrAppliedToProperty;
-                    rule.PropertyUnderValidation = new ValidatedProperty(property);
+                    var rulesAppliedToProperty = new List<IRule>(attrsAppliedToProperty.Count);
 
-                    rulesAppliedToProperty.Add(rule);
-                }
+                    foreach (var attrAppliedToProperty in attrsAppliedToProperty)
+                    {
+                        IRule rule = (IRule)attrAppliedToProperty;
+                        rule.PropertyUnderValidation = new ValidatedProperty(property);
 
-                // Only the map update is locked. Running this again for a type replaces each
-                // property's list with newly built rule instances.
-                lock (syncRoot)
-                {
+                        rulesAppliedToProperty.Add(rule);
+                    }
+
+                    // Running this again for a type replaces each property's list with newly built
+                    // rule instances.
                     if (!typeToRuleMap.ContainsKey(type))
                     {
                         typeToRuleMap.Add(type,
@@ -104,10 +105,7 @@ namespace Samurai.Validation.Reflection
                         typeToRuleMap[type][property.Name] = rulesAppliedToProperty;
                     }
                 }
-            }
 
-            lock (syncRoot)
-            {
                 if (!typeToRuleMap.ContainsKey(type))
                 {
                     typeToRuleMap.Add(type, new Dictionary<string, IList<IRule>>());
