@@ -65,7 +65,7 @@ namespace Samurai.Validation.Rules
 
             int value = PropertyUnderValidation.GetValue<int>();
 
-            if (Minimum != null && value < Minimum && Minimum != null)
+            if (Minimum != null && value < Minimum)
             {
                 IsValid = false;
 
@@ -75,7 +75,7 @@ namespace Samurai.Validation.Rules
                 }
             }
 
-            if (Maximum != null && value > Maximum && Maximum != null)
+            if (Maximum != null && value > Maximum)
             {
                 IsValid = false;
 
