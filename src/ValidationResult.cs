@@ -25,9 +25,7 @@ namespace Samurai.Validation
 
             foreach (var messages in InvalidProperties.Values)
             {
-                string firstProperty = messages.Length > 0 ? messages[0] : string.Empty;
-
-                return firstProperty;
+                return messages.Length > 0 ? messages[0] : string.Empty;
             }
 
             return string.Empty;

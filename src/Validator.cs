@@ -192,9 +192,7 @@ namespace Samurai.Validation
                         }
                         else
                         {
-                            List<string> messages = new List<string> { message };
-                     
-                            result.InvalidProperties.Add(propName, messages.ToArray());
+                            result.InvalidProperties.Add(propName, new[] { message });
                         }
                     }
                 }

@@ -27,7 +27,7 @@ namespace Samurai.Validation.Rules
                 }
             }
 
-            DateTime result = DateTime.MinValue;
+            DateTime result;
 
             if (!DateTime.TryParse(value, out result))
             {

@@ -13,8 +13,7 @@ namespace Samurai.Validation.Rules
                 {
                     return null;
                 }
-                // The initial value is overwritten by TryParse either way.
-                var minimumValue = DateTime.MinValue;
+                DateTime minimumValue;
 
                 // Parsing uses the current culture, so the same text can give different dates on
                 // different machines.
@@ -36,8 +35,7 @@ namespace Samurai.Validation.Rules
                     return null;
                 }
 
-                // The initial value is overwritten by TryParse either way.
-                var maxValue = DateTime.MinValue;
+                DateTime maxValue;
 
                 if (!DateTime.TryParse(MaximumAllowed, out maxValue))
                 {

@@ -46,10 +46,9 @@ namespace Samurai.Validation.Rules.Enumerable
 
             foreach (var item in itemList)
             {
-                var currentInstance = item;
                 // Equals handles null items; the scan is quadratic, so 1000 items take a million
                 // comparisons.
-                if (itemList.Count(i => Equals(i, currentInstance)) > 1)
+                if (itemList.Count(i => Equals(i, item)) > 1)
                 {
                     IsValid = false;
 
