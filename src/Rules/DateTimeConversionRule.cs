@@ -23,7 +23,7 @@ namespace Samurai.Validation.Rules
 
                 if (string.IsNullOrEmpty(InvalidMessage))
                 {
-                    InvalidMessage = string.Format("No value provided");
+                    InvalidMessage = "No value provided";
                 }
             }
 
@@ -35,7 +35,7 @@ namespace Samurai.Validation.Rules
 
                 if (string.IsNullOrEmpty(InvalidMessage))
                 {
-                    InvalidMessage = string.Format("Could not convert to DateTime");
+                    InvalidMessage = "Could not convert to DateTime";
                 }
             }
         }

@@ -21,7 +21,7 @@ namespace Samurai.Validation.Rules
 
                 if (string.IsNullOrEmpty(InvalidMessage))
                 {
-                    InvalidMessage = string.Format("No value provided");
+                    InvalidMessage = "No value provided";
                 }
 
                 return;
