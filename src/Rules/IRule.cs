@@ -16,7 +16,7 @@ namespace Samurai.Validation.Rules
         ValidatedProperty PropertyUnderValidation { get; set; }
 
         /// <summary>
-        /// Called first by every Validate shown here.
+        /// Called first by every rule's Validate.
         /// </summary>
         void EnsureTarget();
     }
